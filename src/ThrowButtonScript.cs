@@ -26,7 +26,7 @@ public class ThrowButtonScript : MonoBehaviour {
         // matches direct children only.
         throwingScript = player.transform.FindChild("CamHolder").FindChild("Camera").FindChild("ThrowAnimation").gameObject.GetComponent<ThrowingScript>();
         tcNormal = normalAxis.GetComponent<TouchController>();
-        tcMouse = normalAxis.GetComponent<TouchController>();
+        tcMouse = MouseAxis.GetComponent<TouchController>();
 	}
 
     public void OnThrowButtonDown()
@@ -55,7 +55,7 @@ public class ThrowButtonScript : MonoBehaviour {
             tcMouse.DisableController();
             MouseAxis.SetActive(false);
 
-            tcMouse.EnableController();
+            tcNormal.EnableController();
             normalAxis.SetActive(true);
 
             isAiming = false;
