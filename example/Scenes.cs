@@ -94,7 +94,7 @@ public static class Scenes
         return throwable;
     }
 
-    static void BuildLevel1()
+    public static void BuildLevel1()
     {
         RenderSettings.fog = true;
         GameObject myUI = Make("MyUI");
