@@ -10,9 +10,16 @@ namespace UnityEngine
     {
         public AudioClip clip;
         // What PlayOneShot was asked to play, for the host to read.
-        public readonly List<AudioClip> oneShots = new List<AudioClip>();
+        public List<AudioClip> oneShots { get; private set; } = new List<AudioClip>();
 
         public bool isPlaying { get; private set; }
+
+        internal override Component Clone()
+        {
+            AudioSource copy = (AudioSource)base.Clone();
+            copy.oneShots = new List<AudioClip>();
+            return copy;
+        }
 
         public void PlayOneShot(AudioClip clip) { oneShots.Add(clip); }
         public void Play() { isPlaying = true; }
