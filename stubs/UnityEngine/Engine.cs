@@ -81,7 +81,7 @@ namespace UnityEngine
             Advertisement.initialized = false;
         }
 
-        static List<MonoBehaviour> Behaviours()
+        internal static List<MonoBehaviour> Behaviours()
         {
             return objects.SelectMany(go => go.GetComponents<MonoBehaviour>()).ToList();
         }
@@ -286,7 +286,7 @@ namespace UnityEngine
     {
         public static void Quit()
         {
-            foreach (Behaviour behaviour in Engine.objects.ToList().SelectMany(go => go.GetComponents<Behaviour>()))
+            foreach (MonoBehaviour behaviour in Engine.Behaviours())
                 Engine.Call(behaviour, "OnApplicationQuit");
         }
 
