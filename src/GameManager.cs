@@ -226,6 +226,9 @@ public class GameManager : MonoBehaviour
 
 	public IEnumerator LevelComplete(int delay)
     {
+		// Ends the game here, so the timer stops and cannot fail the completed level.
+		gameEnded = true;
+		gameStarted = false;
 		player.GetComponent<FirstPersonController>().tc.DisableController();
 		yield return new WaitForSeconds(delay);
         uicontroller.LevelComplete();

@@ -45,6 +45,7 @@ public class LevelTests : GameTest
     public void ObjectivesFireTheirEventsAndCompleteTheLevelOnTheExactCount()
     {
         GameManager gm = Level();
+        gm.LevelStarted();
         gm.noOfObjectivesForCertainEvents = 1;
         var certain = Counter(gm.GetComponent<CustomEventsScript>().CertainNumberOfObjectivesCompletedEvents);
         gm.AnotherObjectiveDone();
@@ -63,6 +64,9 @@ public class LevelTests : GameTest
         Assert.Equal(3, PlayerPrefs.GetInt("Level1Stars"));
         Assert.Equal(2, Played(gm, "success"));
         Assert.Equal(1, certain());
+        gm.currentTimeValue = 0f;
+        Engine.Run(2.1f);
+        Assert.False(gm.uicontroller.LevelFailedPanel.activeSelf);
     }
 
     [Fact]
