@@ -12,9 +12,8 @@ public class ExtraStudentsWalk : MonoBehaviour {
     void OnTriggerStay(Collider coll) {
         if (coll.gameObject.CompareTag("ExtraStudent")) {
             coll.gameObject.transform.LookAt(NextWaypoint);
-            // Vector3.forward is a world-space axis, so the student is pushed along world +Z at 1
-            // unit per second whichever way LookAt turned it.
-            coll.gameObject.GetComponent<Rigidbody>().velocity = Vector3.forward * 1f;
+            // Pushed at 1 unit per second along the way LookAt turned it.
+            coll.gameObject.GetComponent<Rigidbody>().velocity = coll.gameObject.transform.forward * 1f;
         }
     }
 }

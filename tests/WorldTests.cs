@@ -209,9 +209,10 @@ public class WorldTests : GameTest
 
         GameObject walkArea = Make("WalkArea");
         walkArea.AddComponent<ExtraStudentsWalk>().NextWaypoint = waypoints[1].transform;
+        student.transform.position = new Vector3(-8, 0, 8);
         walkArea.SendMessage("OnTriggerStay", student.AddComponent<Collider>());
-        Assert.Equal(Vector3.forward, student.GetComponent<Rigidbody>().velocity);
-        Assert.Equal(Vector3.forward, student.transform.forward);
+        Assert.Equal(new Vector3(1, 0, 0), student.GetComponent<Rigidbody>().velocity);
+        Assert.Equal(new Vector3(1, 0, 0), student.transform.forward);
     }
 
     [Fact]
