@@ -209,7 +209,9 @@ public class MainMenuController : MonoBehaviour {
 
 	public void WatchVideoPressed()
 	{
-		// The result is read from the static rewardWatched flag after a fixed 1 s wait.
+		// The result is read from the static rewardWatched flag after a fixed 1 s wait. It is cleared
+		// first, so only a reward for this video counts.
+		ConsoliAds.rewardWatched = false;
 		ConsoliAds.Instance.ShowRewardedVideo(6);
 		StartCoroutine ("AdWatchedLoadLevel");
 	}
@@ -219,7 +221,7 @@ public class MainMenuController : MonoBehaviour {
 		yield return new WaitForSeconds (1f);
 		if (ConsoliAds.rewardWatched) {
 			StartCoroutine ("LoadingLevel", levelSelected);
-			// The flag is cleared only on success, so each later reward needs a fresh watch.
+			// Each later reward needs a fresh watch.
 			ConsoliAds.rewardWatched = false;
 		} else {
 			rewardFailPanel.GetComponent<EasyTween> ().OpenCloseObjectAnimation ();

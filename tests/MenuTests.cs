@@ -114,9 +114,14 @@ public class MenuTests : GameTest
         Assert.True(menu.rewardFailPanel.activeSelf);
         Assert.Equal(Scenes.Menu, SceneManager.GetActiveScene().name);
 
-        // Only a test sets the reward: the ad stand-in never does.
+        // Only a test sets the reward: the ad stand-in never does. One that came too late counts
+        // for no later press.
         ConsoliAds.rewardWatched = true;
         menu.WatchVideoPressed();
+        Engine.Run(12.5f);
+        Assert.Equal(Scenes.Menu, SceneManager.GetActiveScene().name);
+        menu.WatchVideoPressed();
+        ConsoliAds.rewardWatched = true;
         Engine.Run(12.5f);
         Assert.Equal("Level6", SceneManager.GetActiveScene().name);
         Assert.False(ConsoliAds.rewardWatched);
