@@ -28,13 +28,14 @@ public class UnityAdsSample : MonoBehaviour
 
 	public void ShowUnityVideo()
 	{
-		StartCoroutine(ShowAdWhenReady());
+		StopCoroutine("ShowAdWhenReady");
+		StartCoroutine("ShowAdWhenReady");
 	}
 
 	IEnumerator ShowAdWhenReady()
 	{
-		// Checks once per frame and shows the ad as soon as one is ready; each call starts its own
-		// separate wait.
+		// Checks once per frame and shows the ad as soon as one is ready; a new call replaces a wait
+		// still running.
 		while (!Advertisement.IsReady())
 		{
 			yield return null;
