@@ -278,11 +278,11 @@ public class MainMenuController : MonoBehaviour {
     }
 
     /// <summary>
-    /// senderPAram comes from the UI as "popup", "Yes" or "No". Any other string is ignored.
+    /// senderParam comes from the UI as "popup", "Yes" or "No". Any other string is ignored.
     /// </summary>
-    public void AppExitClicked(string senderPAram)
+    public void AppExitClicked(string senderParam)
     {
-        switch (senderPAram)
+        switch (senderParam)
         {
             case "popup":
                // Without an ad instance, the popup still opens.
