@@ -55,22 +55,22 @@ public class PlayerDetectedDetention : MonoBehaviour
         }
     }
 
-    public void ChangeCam(GameObject coll)
+    public void ChangeCam(GameObject player)
     {
         gameObject.transform.parent.GetComponentInChildren<Camera>().enabled = true;
         gameObject.transform.parent.GetComponentInChildren<Camera>().gameObject.GetComponent<AudioListener>().enabled = true;
         Camera.main.gameObject.GetComponent<AudioListener>().enabled = false;
         Camera.main.enabled = false;
 
-        coll.gameObject.transform.Find("BodyModel").gameObject.SetActive(false);
-        coll.gameObject.transform.Find("PlayerCaughtModel").gameObject.SetActive(true);
+        player.transform.Find("BodyModel").gameObject.SetActive(false);
+        player.transform.Find("PlayerCaughtModel").gameObject.SetActive(true);
 
-        foreach(MonoBehaviour script in coll.gameObject.GetComponents<MonoBehaviour>())
+        foreach(MonoBehaviour script in player.GetComponents<MonoBehaviour>())
         {
             script.enabled = false;
         }
 
-        foreach (MonoBehaviour script in coll.gameObject.transform.Find("CamHolder").gameObject.GetComponents<MonoBehaviour>())
+        foreach (MonoBehaviour script in player.transform.Find("CamHolder").gameObject.GetComponents<MonoBehaviour>())
         {
             script.enabled = false;
         }
