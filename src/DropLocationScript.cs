@@ -11,14 +11,14 @@ public class DropLocationScript : MonoBehaviour
     public int goalNumberCrates = 3;
     public int gameManagerObjectiveNumberToInvokeCertainEvents = 999;
 
-    List<GameObject> list = new List<GameObject>();
+    List<GameObject> crates = new List<GameObject>();
 
 	void OnTriggerEnter (Collider coll)
     {
         if (coll.gameObject.CompareTag("MoneyCrate"))
         {
             currentNumberCrates++;
-            list.Add(coll.gameObject);
+            crates.Add(coll.gameObject);
             Debug.Log("I AM YOUR FATHER");
 
             // The check uses == rather than >=. With a goal of 3, the third crate fires the events
@@ -44,7 +44,7 @@ public class DropLocationScript : MonoBehaviour
     IEnumerator DoNecessaryThings()
     {
         
-        foreach (GameObject g in list)
+        foreach (GameObject g in crates)
         {
             g.transform.parent = this.gameObject.transform;
         }
@@ -68,7 +68,7 @@ public class DropLocationScript : MonoBehaviour
         if (coll.gameObject.CompareTag("MoneyCrate"))
         {
             currentNumberCrates--;
-            list.Remove(coll.gameObject);
+            crates.Remove(coll.gameObject);
             Debug.Log("I AM NO LONGER YOUR FATHER");
         }
     }
