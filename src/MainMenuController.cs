@@ -71,13 +71,13 @@ public class MainMenuController : MonoBehaviour {
 		// b+1. Locked levels keep their scene state.
 		for (int b = 0; b < LevelsUnlocked; b++) {
 			allLevels [b].GetComponent<Button> ().interactable = true;
-			Transform c = allLevels [b].transform.Find ("FilledStars");
+			Transform filledStars = allLevels [b].transform.Find ("FilledStars");
 
 			// Turns on the first N children of FilledStars, where N is the saved "Level{b+1}Stars"
 			// count. For example, Level3Stars = 2 lights children 0 and 1. A count above the child
 			// count throws.
 			for (int d = 0; d <= PlayerPrefs.GetInt ("Level" + (b + 1) + "Stars", 0) - 1; d++) {
-				c.GetChild (d).gameObject.SetActive (true);
+				filledStars.GetChild (d).gameObject.SetActive (true);
 			}
 		}
 	}
