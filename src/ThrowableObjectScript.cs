@@ -87,11 +87,11 @@ public class ThrowableObjectScript : MonoBehaviour {
                    AudioClip audio = Resources.Load<AudioClip>("Audio/StoneHit");
                    gameObject.GetComponent<AudioSource>().PlayOneShot(audio);//play audio
                                                                              //***Audios section***
-                   GameObject Enemy = coll.collider.gameObject;
-                   Enemy.GetComponent<Animator>().SetTrigger("CamHit");
+                   GameObject telecamera = coll.collider.gameObject;
+                   telecamera.GetComponent<Animator>().SetTrigger("CamHit");
                    // The camera needs a direct child named "Smoke".
-                   Enemy.GetComponent<Transform>().FindChild("Smoke").gameObject.SetActive(true);
-                   Enemy.GetComponent<Collider>().enabled = false;
+                   telecamera.GetComponent<Transform>().FindChild("Smoke").gameObject.SetActive(true);
+                   telecamera.GetComponent<Collider>().enabled = false;
                    gameManager.GetComponent<GameManager>().AnotherObjectiveDone();
                    gameManager.GetComponent<CustomEventsScript>().InvokeCameraDestroyedEvents();
                }
